@@ -325,7 +325,15 @@ public class ExcavatorClawControls : MonoBehaviour
 
     private void PlayAudio(bool trigger)
     {
-        
+        AudioSource machineSound = GetComponent<AudioSource>();
+        if (!trigger)
+        {
+            machineSound.Stop();
+        }
+        else if (!machineSound.isPlaying)
+        {
+            machineSound.Play();
+        }
     }
     #endregion
 }

@@ -189,7 +189,16 @@ public class ExcavatorControls : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Plays the machine's own AudioSource while a joint moves, without restarting it, and stops it
+    /// when told false.
+    /// </summary>
     private void PlayAudio(bool trigger)
     {
+        AudioSource machineSound = GetComponent<AudioSource>();
+        if (!trigger)
+            machineSound.Stop();
+        else if (!machineSound.isPlaying)
+            machineSound.Play();
     }
 }
