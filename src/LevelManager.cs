@@ -249,7 +249,8 @@ public class LevelManager : MonoBehaviour {
         yield return new WaitForSeconds(2.0f);
         CancelInvoke();
         SFX_Elements.CoundDownSFX.SetActive(false);
-        if (GameManager.Instance.GameStatus == "Loose")
+        // As in OnLevelCheck, a finished level counts as won even if it was also marked lost.
+        if (GameManager.Instance.Objectives != 0)
         {
             Game_Elements.LevelFailed.SetActive(true);
         }
