@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// While ClawState is true, a touched pipe rides on the claw's parent. When it turns false, the
-/// pipe is released with physics and the drop is counted.
+/// carried pipe is released with physics and the drop is counted.
 /// </summary>
 public class ExcavatorClawCollision : MonoBehaviour
 {
@@ -62,7 +62,7 @@ public class ExcavatorClawCollision : MonoBehaviour
                 // The Rigidbody is removed so physics does not pull the pipe away from the claw.
                 Destroy(pipe.GetComponent<Rigidbody>());
             }
-            else if (!excavatorControls.ClawState && pipe != null)
+            else if (!excavatorControls.ClawState && pipe != null && pipe.transform.parent == this.gameObject.transform.parent)
             {
                 // This file never clears dropPipe, so only the first drop after it was cleared is
                 // counted.

@@ -177,7 +177,7 @@ public class ExcavatorControls : MonoBehaviour
             angle = (angle > 180) ? angle - 360 : angle;
 
             if (angle < maxHand)
-                Hand_T.localEulerAngles += new Vector3(2, 0, 0);
+                Hand_T.localEulerAngles += new Vector3(Hand_Speed, 0, 0);
         }
         else if (Hand_Slider.value < 0.5)
         {
@@ -185,7 +185,7 @@ public class ExcavatorControls : MonoBehaviour
             angle = (angle > 180) ? angle - 360 : angle;
 
             if (angle > minHand)
-                Hand_T.localEulerAngles -= new Vector3(2, 0, 0);
+                Hand_T.localEulerAngles -= new Vector3(Hand_Speed, 0, 0);
         }
     }
 

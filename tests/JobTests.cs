@@ -299,6 +299,16 @@ public class JobTests : GameTest
     }
 
     [Fact]
+    public void OpenClawTouchingAPipeNeitherCarriesNorCountsIt()
+    {
+        StartLevel(3);
+        Play("set Claw_Slider Slider.value 0", "wait 0.5", "enter Claw Pipe1", "wait 0.1");
+        GameObject pipe = Find("Pipe1");
+        Assert.Same(Find("Level3").transform, pipe.transform.parent);
+        Assert.Equal("0/2", Get<Text>("PipeTextCount").text);
+    }
+
+    [Fact]
     public void PipeTouchingTheHazardLosesTheLevel()
     {
         StartLevel(3);
