@@ -12,7 +12,7 @@ public class ExcavatorClawCollision : MonoBehaviour
     private GameObject pipe;
     private ExcavatorClawControls excavatorControls;
 
-    private bool flag;
+    private bool hasControls;
 
     private int totalObjectives;
     private Text itemText;
@@ -27,9 +27,10 @@ public class ExcavatorClawCollision : MonoBehaviour
 
         excavatorControls = GameObject.FindGameObjectWithTag("Player").GetComponent<ExcavatorClawControls>();
 
-        // Without ExcavatorClawControls on the Player, flag stays false and Update does nothing.
+        // Without ExcavatorClawControls on the Player, hasControls stays false and Update does
+        // nothing.
         if (excavatorControls != null)
-            flag = true;
+            hasControls = true;
 
         switch (GameManager.Instance.CurrentLevel)
         {
@@ -54,7 +55,7 @@ public class ExcavatorClawCollision : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag)
+        if (hasControls)
         {
             if (excavatorControls.ClawState && pipe != null)
             {

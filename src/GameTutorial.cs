@@ -12,32 +12,32 @@ public class GameTutorial : MonoBehaviour {
 	[Header("Main Instruction Panel")]
 	public GameObject MsgPanel;
 	bool nextMsg;
-	int x;
+	int next;
 
 	void Start()
 	{
 		MsgPanel.SetActive (true);
 		Instruction [0].SetActive (true);
 		nextMsg = true;
-		x++;
+		next++;
 		StartCoroutine (Tuts());
 	}
 
 	IEnumerator Tuts()
 	{
-		if (x == 1) {
+		if (next == 1) {
 			yield return new WaitForSeconds (3);
 		}
-		if (x < Instruction.Length) {
+		if (next < Instruction.Length) {
 			MsgPanel.SetActive (true);
 
-			Instruction [x - 1].SetActive (false);
-			Instruction [x].SetActive (true);
-			x++;
+			Instruction [next - 1].SetActive (false);
+			Instruction [next].SetActive (true);
+			next++;
 			yield return new WaitForSeconds (5);
 			StartCoroutine (Tuts ());
 		} else {
-			Instruction [x - 1].SetActive (false);
+			Instruction [next - 1].SetActive (false);
 			MsgPanel.SetActive (false);
 			StopAllCoroutines ();
 		}
