@@ -150,17 +150,17 @@ public class LevelManager : MonoBehaviour {
 		ActivePlayerSecondary.transform.position = Levels[Current - 1].SecondarySpawnPoint.position;
         ActivePlayerSecondary.transform.rotation = Levels[Current - 1].SecondarySpawnPoint.rotation;
 
-        StartCoroutine(WaitForSomeTime());
+        StartCoroutine(MakeSecondaryKinematic());
     }
     /// <summary>
     /// WaitForSeconds runs on scaled time. While the instruction panel holds timeScale at 0 the
     /// secondary player is not yet kinematic; that happens one second after it is hidden.
     /// </summary>
-    IEnumerator WaitForSomeTime()
+    IEnumerator MakeSecondaryKinematic()
     {
         yield return new WaitForSeconds(1f);
         ActivePlayerSecondary.GetComponent<Rigidbody>().isKinematic = true;
-        StopCoroutine(WaitForSomeTime());
+        StopCoroutine(MakeSecondaryKinematic());
     }
     void ActivateLevel()
     {
