@@ -10,7 +10,7 @@ public class ExcavatorClawCollision : MonoBehaviour
     public GameObject pipeText;
 
     private GameObject pipe;
-    private ExcavatorClawControls excavatorControls;
+    private ExcavatorClawControls clawControls;
 
     private bool hasControls;
 
@@ -25,11 +25,11 @@ public class ExcavatorClawCollision : MonoBehaviour
         GameManager.Instance.oneTimeCollison = false;
         GameManager.Instance.counter = 0;
 
-        excavatorControls = GameObject.FindGameObjectWithTag("Player").GetComponent<ExcavatorClawControls>();
+        clawControls = GameObject.FindGameObjectWithTag("Player").GetComponent<ExcavatorClawControls>();
 
         // Without ExcavatorClawControls on the Player, hasControls stays false and Update does
         // nothing.
-        if (excavatorControls != null)
+        if (clawControls != null)
             hasControls = true;
 
         switch (GameManager.Instance.CurrentLevel)
@@ -57,13 +57,13 @@ public class ExcavatorClawCollision : MonoBehaviour
     {
         if (hasControls)
         {
-            if (excavatorControls.ClawState && pipe != null)
+            if (clawControls.ClawState && pipe != null)
             {
                 pipe.transform.parent = this.gameObject.transform.parent;
                 // The Rigidbody is removed so physics does not pull the pipe away from the claw.
                 Destroy(pipe.GetComponent<Rigidbody>());
             }
-            else if (!excavatorControls.ClawState && pipe != null && pipe.transform.parent == this.gameObject.transform.parent)
+            else if (!clawControls.ClawState && pipe != null && pipe.transform.parent == this.gameObject.transform.parent)
             {
                 // This file never clears dropPipe, so only the first drop after it was cleared is
                 // counted.
